@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class GS_Joystick : MonoBehaviour
+{
+	public Vector2 position;
+
+	public Vector2 defaultpos;
+
+	public string axis_h;
+
+	public string axis_v;
+
+	public float speed;
+
+	public Texture2D guitex;
+
+	public virtual void Start()
+	{
+		position = defaultpos;
+	}
+
+	public virtual void Disable()
+	{
+		((GameObject)this.gameObject).active = false;
+	}
+
+	public virtual void Update()
+	{
+		// Speed is added per frame, not scaled by deltaTime, so drift depends on frame rate.
+		position.x = position.x + global::UnityEngine.Input.GetAxis(axis_h) * speed;
+		position.y = position.y + global::UnityEngine.Input.GetAxis(axis_v) * speed;
+		// Position is kept in the 0..1 range, yet OnGUI uses it directly as pixels, so the texture
+		// stays near the bottom-left corner.
+		if (position.x < 0f)
+		{
+			position.x = 0f;
+		}
+		if (position.x > 1f)
+		{
+			position.x = 1f;
+		}
+		if (position.y < 0f)
+		{
+			position.y = 0f;
+		}
+		if (position.y > 1f)
+		{
+			position.y = 1f;
+		}
+	}
+
+	public virtual void OnGUI()
+	{
+		if (guitex != null)
+		{
+			global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(position.x - (float)guitex.width * 0.5f, (float)global::UnityEngine.Screen.height - position.y - (float)guitex.height * 0.5f, (float)guitex.width, (float)guitex.height), guitex);
+		}
+	}
+}

@@ -1,0 +1,147 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TurretScript : MonoBehaviour
+{
+	public float radius;
+
+	public float shootdelay;
+
+	public GameObject projectile;
+
+	private float lastshot;
+
+	public float projspeed;
+
+	public TurretScript()
+	{
+		this.projspeed = 12f;
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void Update()
+	{
+		GameObject gameObject = GameObject.Find("CamTarget");
+		if (gameObject == null)
+		{
+			return;
+		}
+		// Forward is turret minus target, so it points away from CamTarget. The y of that vector
+		// is then cleared.
+		base.transform.forward = base.transform.position - gameObject.transform.position;
+		int num = 0;
+		Vector3 vector3 = base.transform.forward;
+		float single = (float)num;
+		// With y zeroed the turret only turns about the vertical axis and never tilts.
+		vector3.y = single;
+		Vector3 vector31 = vector3;
+		vector3 = vector31;
+		base.transform.forward = vector31;
+		// Out of range the timer neither grows nor resets, so it resumes from its stored value on
+		// re-entry.
+		if ((gameObject.transform.position - base.transform.position).magnitude >= this.radius)
+		{
+			return;
+		}
+		this.lastshot = this.lastshot + Time.deltaTime;
+		// This uses a strict test. With shootdelay 0.5 the shot fires on the first frame past 0.5
+		// s, and any surplus time is dropped.
+		if (this.lastshot > this.shootdelay)
+		{
+			this.lastshot = 0f;
+			this.Shoot(gameObject);
+		}
+	}
+
+	public virtual void Shoot(GameObject P)
+	{
+		Score component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		if (component.dead == 1 || component.Loading == 1)
+		{
+			return;
+		}
+		if (this.projectile == null)
+		{
+			return;
+		}
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.projectile);
+		ProjectileScript projectileScript = (ProjectileScript)gameObject.GetComponent(typeof(ProjectileScript));
+		if (projectileScript == null)
+		{
+			return;
+		}
+		Transform transforms = base.transform.Find("shootaim");
+		gameObject.transform.position = transforms.position;
+		// Aim is taken from the turret origin, not from shootaim. It is normalized, so projspeed
+		// alone sets the pace.
+		projectileScript.dir = Vector3.Normalize(P.transform.position - base.transform.position);
+		projectileScript.speed = this.projspeed;
+		GameObject gameObject1 = GameObject.Find("GUIControl");
+		MainMenuGUI mainMenuGUI = null;
+		if (gameObject1 != null)
+		{
+			mainMenuGUI = (MainMenuGUI)gameObject1.GetComponent(typeof(MainMenuGUI));
+			if (mainMenuGUI != null)
+			{
+				// Volume is half the menu sound level. Without GUIControl the previous volume
+				// stays.
+				this.audio.volume = mainMenuGUI.GetSoundLevel() * 0.5f;
+			}
+		}
+		this.audio.Play();
+	}
+
+	public virtual void OnTriggerEnter(Collider Col)
+	{
+		Score component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		ParticleSystem particleSystem = (ParticleSystem)GameObject.Find("BadExplosion").GetComponent(typeof(ParticleSystem));
+		if (component.Loading == 1)
+		{
+			return;
+		}
+		// Touching a jet kills the player in every mode, turbo included.
+		if (Col.gameObject.name == "jetL" || Col.gameObject.name == "jetR")
+		{
+			if (particleSystem != null)
+			{
+				particleSystem.transform.position = base.transform.position;
+				particleSystem.Play();
+			}
+			Col.gameObject.SendMessage("Die");
+		}
+		if (component.Loading == 1)
+		{
+			return;
+		}
+		// Outside turbo, a layer 9 collider is made non-kinematic so physics can push it.
+		if (Col.gameObject.layer == 9 && component.IsTurbo == 0)
+		{
+			Col.rigidbody.isKinematic = false;
+		}
+		// In turbo, a layer 9 hit lifts the explosion 2 units above the turret and destroys the
+		// turret. It then tells the score object to reset turbo.
+		if (component.IsTurbo == 1 && Col.gameObject.layer == 9 && particleSystem != null)
+		{
+			particleSystem.transform.position = base.gameObject.transform.position;
+			float single = particleSystem.transform.position.y + 2f;
+			Vector3 vector3 = particleSystem.transform.position;
+			single = single;
+			vector3.y = single;
+			Vector3 vector31 = vector3;
+			vector3 = vector31;
+			particleSystem.transform.position = vector31;
+			particleSystem.Play();
+			particleSystem.audio.Play();
+			UnityEngine.Object.Destroy(base.gameObject);
+			((Component)component).gameObject.SendMessage("ResetTurbo");
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
