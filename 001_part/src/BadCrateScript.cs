@@ -14,7 +14,7 @@ public class BadCrateScript : MonoBehaviour {
 	{
 		// Only the beam and the two jets set off the shared BadExplosion; any other collider
 		// touching the crate does nothing here.
-		if (Col.gameObject.name == "BeamCollision" ||  Col.gameObject.name == "JetL" || Col.gameObject.name == "JetR")
+		if (Col.gameObject.name == "BeamCollision" ||  Col.gameObject.name == "jetL" || Col.gameObject.name == "jetR")
 		{
 			// One shared particle system is moved and replayed, so two hits in quick succession
 			// restart the same effect at the newer spot.

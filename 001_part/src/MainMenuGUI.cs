@@ -24,7 +24,7 @@ public class MainMenuGUI : MonoBehaviour
     public String HelpText;
     /// <summary>
     /// Play time subtracted from the stored "TimePlayed" when the player picks "Remind me later" on
-    /// the rate or buy screens.
+    /// the rate or buy screens, and the stored play time past which the menu opens them.
     /// </summary>
     public float RateDelay = 0.0f;
     public int RateMode = 0;
@@ -290,6 +290,8 @@ public class MainMenuGUI : MonoBehaviour
         SoundLevel = PlayerPrefs.GetInt("SoundLevel", 2);
         MusicLevel = PlayerPrefs.GetInt("MusicLevel", 2);
         ControlScheme = PlayerPrefs.GetInt("ControlScheme", 0);
+        TimePlayed = PlayerPrefs.GetFloat("TimePlayed", 0.0f);
+        Rated = PlayerPrefs.GetInt("Rated", 0);
         // Top five names and scores are stored as keys "TopName0".."TopName4" and
         // "TopScore0".."TopScore4". Missing keys read as "None" and 0.
         TopNames = (new string[5]);
@@ -375,6 +377,14 @@ public class MainMenuGUI : MonoBehaviour
                 0.0625f*Screen.width), Title, ScaleMode.StretchToFill);
        
         DisplayButtons();
+        // In the menu scene, once enough play time is stored and nothing under "Rated", the main page opens
+        // the rate or buy page, once per visit.
+        if (ScreenMode == 0 && Application.loadedLevelName == "mainmenu" && RateMode != 0 && Rated == 0 &&
+            TimePlayed > RateDelay)
+        {
+            ScreenMode = RateMode;
+            TimePlayed = 0.0f;
+        }
         if (ScreenMode == 0)
         {
             noupdate = false;

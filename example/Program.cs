@@ -1,0 +1,28 @@
+// The example host's start: `dotnet run --project example [seed]`, then one command a line on standard input
+// (see README.md). It loads the menu, as the engine loads the first scene, and plays until the input ends or
+// the game quits.
+using System;
+using UnityEngine.StandIn;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        UnityEngine.Random.seed = args.Length > 0 ? int.Parse(args[0]) : 1;
+        Scenes.Register();
+        Engine.LevelLoaded += name => Console.WriteLine($"== loaded {name} ==");
+        Engine.LoadLevel("mainmenu");
+        var host = new Host();
+        host.Run(0.5f);
+        host.Show();
+        string line;
+        while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
+        {
+            if (line.Trim().Length == 0) continue;
+            Console.WriteLine("> " + line.Trim());
+            if (!host.Command(line)) Console.WriteLine("commands: up down left right enter escape a b | click <text> | type <text> | stick <x> <y> | touch <x> <y> [<x> <y>] | wait <seconds>");
+            host.Show();
+        }
+        if (Engine.HasQuit) Console.WriteLine("== the game quit ==");
+    }
+}
