@@ -65,9 +65,9 @@ public abstract class GameTest : IDisposable
         UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Select(t => ((Transform)t).gameObject).Where(which).ToArray();
 
     // Walls, obstacles, bad crates, movers and turrets out of the way, so that a flight goes on.
-    protected static void Calm()
+    protected static void Calm(bool grinders = true)
     {
-        foreach (var o in All(o => o.layer == 8 || o.layer == 13 || o.layer == 16 || o.GetComponent<MovingLaserScript>() != null
+        foreach (var o in All(o => o.layer == 8 || o.layer == 13 || (grinders && o.layer == 16) || o.GetComponent<MovingLaserScript>() != null
                                    || o.name.StartsWith("Turret")))
             UnityEngine.Object.Destroy(o);
     }
