@@ -56,15 +56,15 @@ public class Host
         return true;
     }
 
-    // The texts of the labels, buttons and fields drawn in the last frame, in order; a run of single glyphs
-    // is the loading mosaic.
+    // The texts of the labels, buttons and fields drawn in the last frame, in order; a run of small single
+    // glyphs is the loading mosaic.
     public List<string> Texts()
     {
         var texts = new List<string>();
         var glyphs = 0;
         foreach (var d in Engine.Drawn.Where(d => d.Kind != "texture" && d.Kind != "box"))
         {
-            if (d.Kind == "label" && d.Text.Length == 1 && !char.IsDigit(d.Text[0])) { glyphs++; continue; }
+            if (d.Kind == "label" && d.Text.Length == 1 && d.Position.width < 20) { glyphs++; continue; }
             if (glyphs > 0) texts.Add("[mosaic]");
             glyphs = 0;
             if (texts.Count == 0 || texts[^1] != d.Text) texts.Add(d.Text);
@@ -85,11 +85,16 @@ public class Host
         return status;
     }
 
-    public void Show()
+    public void ShowScreen()
     {
         var screen = string.Join(" | ", Texts());
         if (screen != shown) Console.WriteLine("screen: " + screen);
         shown = screen;
+    }
+
+    public void Show()
+    {
+        ShowScreen();
         Console.WriteLine(Status());
     }
 }

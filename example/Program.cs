@@ -10,9 +10,14 @@ public static class Program
     {
         UnityEngine.Random.seed = args.Length > 0 ? int.Parse(args[0]) : 1;
         Scenes.Register();
-        Engine.LevelLoaded += name => Console.WriteLine($"== loaded {name} ==");
-        Engine.LoadLevel("mainmenu");
         var host = new Host();
+        // The screen of the frame that asked for the level, the loading screen, before the level.
+        Engine.LevelLoaded += name =>
+        {
+            if (Engine.Drawn.Count > 0) host.ShowScreen();
+            Console.WriteLine($"== loaded {name} ==");
+        };
+        Engine.LoadLevel("mainmenu");
         host.Run(0.5f);
         host.Show();
         string line;

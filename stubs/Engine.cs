@@ -72,7 +72,6 @@ namespace UnityEngine.StandIn
         public static void Touch(params Vector2[] fingers) =>
             Input.nextTouches.AddRange(fingers.Select((p, i) => new Touch { position = p, fingerId = i }));
         public static void Click(string buttonText) => click = buttonText;
-        public static bool ClickPending => click != null;
 
         public static void Type(string text)
         {
