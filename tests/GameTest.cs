@@ -82,6 +82,7 @@ public abstract class GameTest : IDisposable
         return o;
     }
 
+    protected static int[] TopScores() => Enumerable.Range(0, 5).Select(i => PlayerPrefs.GetInt("TopScore" + i, 0)).ToArray();
     protected static DungeonController Dungeon => Find<DungeonController>("DungeonController");
     protected static GameObject Beam => GameObject.Find("BeamCollision");
     protected static GameObject JetL => GameObject.Find("jetL");

@@ -108,7 +108,7 @@ public class JobTests : GameTest
         Assert.Equal(0, Time.timeScale);
         Host.Command("type Bob");
         Host.Command("click Done");
-        Assert.Equal(new[] { 50, 40, 35, 30, 20 }, Enumerable.Range(0, 5).Select(i => PlayerPrefs.GetInt("TopScore" + i, 0)));
+        Assert.Equal(new[] { 50, 40, 35, 30, 20 }, TopScores());
         Assert.Equal(new[] { "P0", "P1", "Bob", "P2", "P3" }, Enumerable.Range(0, 5).Select(i => PlayerPrefs.GetString("TopName" + i, "")));
         Host.Run(3);
         Assert.Equal("mainmenu", Application.loadedLevelName);

@@ -5,8 +5,6 @@ using Xunit;
 // The rules that the jobs rest on, related cases together.
 public class RuleTests : GameTest
 {
-    static int[] TopScores() => Enumerable.Range(0, 5).Select(i => PlayerPrefs.GetInt("TopScore" + i, 0)).ToArray();
-
     [Fact]
     public void A_new_high_score_goes_in_at_its_rank_and_one_that_beats_none_opens_nothing()
     {
