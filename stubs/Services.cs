@@ -128,8 +128,10 @@ namespace UnityEngine
 
         static string Get(string kind, string key) => Values.TryGetValue(kind + "|" + key, out var v) ? v : null;
 
+        // The menu stores some values on every frame: the file is written only when one changes.
         static void Set(string kind, string key, string value)
         {
+            if (Get(kind, key) == value) return;
             Values.Remove("i|" + key);
             Values.Remove("f|" + key);
             Values.Remove("s|" + key);
