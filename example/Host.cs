@@ -56,8 +56,8 @@ public class Host
         return true;
     }
 
-    // The texts of the labels, buttons and fields drawn in the last frame, in order; a run of small single
-    // glyphs is the loading mosaic.
+    // The texts of the labels, buttons and fields drawn in the last frame, in order, then the scene's 3D texts
+    // that are not empty; a run of small single glyphs is the loading mosaic.
     public List<string> Texts()
     {
         var texts = new List<string>();
@@ -70,6 +70,8 @@ public class Host
             if (texts.Count == 0 || texts[^1] != d.Text) texts.Add(d.Text);
         }
         if (glyphs > 0) texts.Add("[mosaic]");
+        foreach (TextMesh mesh in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
+            if (mesh.text != "") texts.Add(mesh.text.Replace("\n", " / "));
         return texts;
     }
 

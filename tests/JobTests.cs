@@ -17,6 +17,7 @@ public class JobTests : GameTest
         var floors = All(o => o.name.StartsWith("Tile")).Select(Cell).ToHashSet();
         var walls = All(o => o.name.StartsWith("Wall")).Select(Cell).ToHashSet();
         var crates = All(o => o.layer == 10 || o.layer == 13);
+        Assert.Contains(crates, c => c.name == "SlowCrate(Clone)");
         Assert.True(floors.Count > 600);
         Assert.Contains((0, 0), walls);
         Assert.Contains(All(o => o.name.StartsWith("Wall")), w => w.name.StartsWith("WallInCornerNE") && w.layer == 8);
@@ -215,6 +216,7 @@ public class JobTests : GameTest
         var hazard = Drop(Dungeon.Crate, Beam, 8);
         Host.Run(0.05f);
         Assert.False(hazard);
+        Assert.True(Find<ParticleSystem>("BadExplosion").isPlaying);
         Assert.Equal(51, Score.score);
         Assert.Equal(3, Score.lives);
         Host.Run(10);
@@ -315,10 +317,12 @@ public class JobTests : GameTest
         var shot = All(o => o.name == "Projectile(Clone)").Single().GetComponent<ProjectileScript>();
         Assert.True(shot.dir.z < -0.99f);
         Assert.True(shot.transform.position.z < single.transform.Find("shootaim").position.z);
+        var volume = single.audio.volume;
         UnityEngine.Object.Destroy(single);
         triple.transform.position = target.transform.position + new Vector3(0, 0, -25);
         Host.Run(1.6f);
         Assert.Equal(4, All(o => o.name == "Projectile(Clone)").Length);
+        Assert.Equal(volume, triple.audio.volume);
 
         shot.transform.position = JetL.transform.position;
         Host.Run(0.05f);
@@ -349,19 +353,20 @@ public class JobTests : GameTest
     [Fact]
     public void Job13_escape_pauses_time_and_sound_and_resume_restores_both()
     {
-        Level(1);
+        Level(1, tutorial: true);
         Calm();
         Host.Run(2.5f);
+        Host.Command("down");
+        Host.Command("enter");
         var music = GameObject.Find("MusicController").audio;
-        Assert.True(music.isPlaying);
-        Host.Command("escape");
+        Host.Command("touch 1000 740");
         Assert.Equal(0, Time.timeScale);
         Assert.False(music.isPlaying);
         Assert.StartsWith("Select | Resume | Options", Screen);
         Host.Command("click Resume");
         Assert.Equal(1, Time.timeScale);
         Assert.True(music.isPlaying);
-        Host.Command("touch 1000 740");
+        Host.Command("escape");
         Assert.Equal(0, Time.timeScale);
         Assert.True(MenuGUI.enabled);
     }
@@ -427,6 +432,7 @@ public class JobTests : GameTest
         Assert.Equal(1, text.NumPages);
         Host.Run(26);
         Assert.StartsWith("Thanks for", Find<TextMesh>("New Text").text);
+        Assert.Contains("| Thanks for", Screen);
         Assert.Same(Find<MusicControl>("MusicController").endgametheme, GameObject.Find("MusicController").audio.clip);
         Host.Command("click Press A to skip");
         Host.Run(1);

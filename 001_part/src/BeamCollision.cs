@@ -48,6 +48,7 @@ public class BeamCollision : MonoBehaviour {
 			        var tmpPos = BadExplosion.transform.position;
 			        tmpPos.y = y;
 			        BadExplosion.transform.position = tmpPos;
+			        BadExplosion.Play();
 			        BadExplosion.audio.Play();
 			        
 			        Destroy(Col.gameObject);

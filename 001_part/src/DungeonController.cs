@@ -179,8 +179,7 @@ public class DungeonController : MonoBehaviour
 			if (goodspace == 1)
 			{
 				// Range(1, 100) gives 1..99, so bonus slot 1 covers 9 values, slot 2 and 3 cover 5
-				// each and slot 4 covers 2. The slot 5 range, at least 22 and below 21, is empty,
-				// so BonusCrate5 is never picked. A null bonus prefab falls through to a plain
+				// each and slots 4 and 5 cover 2 each. A null bonus prefab falls through to a plain
 				// crate.
 				int rolls = UnityEngine.Random.Range(1, 100); //the level of roulette randomization
 				if (rolls < 10 && BonusCrate1 != null) //if less than 10, spawn the first crate
@@ -208,7 +207,7 @@ public class DungeonController : MonoBehaviour
 					if (BonusCrate4.layer != 13)
 						tempcell.layer = 10;
 				}
-				else if (rolls >= 22 && rolls < 21 && BonusCrate5 != null)
+				else if (rolls >= 22 && rolls < 24 && BonusCrate5 != null)
 				{
 					tempcell = (GameObject)Instantiate(BonusCrate5);
 					if (BonusCrate5.layer != 13)

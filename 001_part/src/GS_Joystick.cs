@@ -31,8 +31,7 @@ public class GS_Joystick : MonoBehaviour
 		// Speed is added per frame, not scaled by deltaTime, so drift depends on frame rate.
 		position.x = position.x + global::UnityEngine.Input.GetAxis(axis_h) * speed;
 		position.y = position.y + global::UnityEngine.Input.GetAxis(axis_v) * speed;
-		// Position is kept in the 0..1 range, yet OnGUI uses it directly as pixels, so the texture
-		// stays near the bottom-left corner.
+		// Position is kept in the 0..1 range; OnGUI scales it by the screen size.
 		if (position.x < 0f)
 		{
 			position.x = 0f;
@@ -55,7 +54,7 @@ public class GS_Joystick : MonoBehaviour
 	{
 		if (guitex != null)
 		{
-			global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(position.x - (float)guitex.width * 0.5f, (float)global::UnityEngine.Screen.height - position.y - (float)guitex.height * 0.5f, (float)guitex.width, (float)guitex.height), guitex);
+			global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(position.x * (float)global::UnityEngine.Screen.width - (float)guitex.width * 0.5f, (float)global::UnityEngine.Screen.height - position.y * (float)global::UnityEngine.Screen.height - (float)guitex.height * 0.5f, (float)guitex.width, (float)guitex.height), guitex);
 		}
 	}
 }

@@ -1245,7 +1245,9 @@ public class MainMenuGUI : MonoBehaviour
                     {
                         lastJoystickInput = Time.realtimeSinceStartup + 0.25f;
                         audio.Play();
+                        ScreenMode = 0;
                         optionnum = 0;
+                        HelpPage = 0;
                         Time.timeScale = 1.0f;
                         PlayerPrefs.SetInt("NoTutorial", 1);
                         enabled = false;

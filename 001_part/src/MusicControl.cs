@@ -78,20 +78,20 @@ public class MusicControl : MonoBehaviour
 		IsFadingIn = 0;
 		FadeTimer = 0;
 		
-		if (gametracks.Length > 1){
+		if (gametracks.Length == 0) return;
 		// Rerolls so the same track never plays twice in a row; with one track there is no choice,
-		// so nothing is started.
+		// so it plays again.
+		if (gametracks.Length > 1){
 		while (gametracks[tracknum] == audio.clip )
 		{
 			tracknum = Random.Range(0,gametracks.Length);
 		}
-		
+		}
 		
 		audio.clip = gametracks[tracknum];
 		audio.loop=false;
 		audio.volume = soundvol;
 		audio.Play();
-		}
 		
 	}
 	

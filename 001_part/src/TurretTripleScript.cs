@@ -92,7 +92,16 @@ public class TurretTripleScript : MonoBehaviour
 		projectileScript.speed = this.projspeed;
 		projectileScript1.speed = this.projspeed;
 		projectileScript2.speed = this.projspeed;
-		// Plays at the audio source's current volume. The menu sound level is not applied here.
+		GameObject gameObject3 = GameObject.Find("GUIControl");
+		MainMenuGUI mainMenuGUI = null;
+		if (gameObject3 != null)
+		{
+			mainMenuGUI = (MainMenuGUI)gameObject3.GetComponent(typeof(MainMenuGUI));
+			if (mainMenuGUI != null)
+			{
+				this.audio.volume = mainMenuGUI.GetSoundLevel() * 0.5f;
+			}
+		}
 		this.audio.Play();
 	}
 
