@@ -359,6 +359,7 @@ public class JobTests : GameTest
         Host.Command("down");
         Host.Command("enter");
         var music = GameObject.Find("MusicController").audio;
+        Assert.True(music.isPlaying);
         Host.Command("touch 1000 740");
         Assert.Equal(0, Time.timeScale);
         Assert.False(music.isPlaying);
