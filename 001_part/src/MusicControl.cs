@@ -81,12 +81,11 @@ public class MusicControl : MonoBehaviour
 		if (gametracks.Length == 0) return;
 		// Rerolls so the same track never plays twice in a row; with one track there is no choice,
 		// so it plays again.
-		if (gametracks.Length > 1){
-		while (gametracks[tracknum] == audio.clip )
+		while (gametracks.Length > 1 && gametracks[tracknum] == audio.clip )
 		{
 			tracknum = Random.Range(0,gametracks.Length);
 		}
-		}
+		
 		
 		audio.clip = gametracks[tracknum];
 		audio.loop=false;
