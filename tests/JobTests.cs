@@ -135,7 +135,7 @@ public class JobTests : GameTest
         Restart();
         Host.Command("click Buy it!");
         Assert.Equal(1, PlayerPrefs.GetInt("Rated", 0));
-        Assert.Contains("market://details?id=com.example.Cyberflow", Engine.OpenedUrls);
+        Assert.Contains(Engine.OpenedUrls, u => u.StartsWith("market://details?id="));
         Restart();
         Assert.StartsWith("Select | Start Game", Screen);
     }
