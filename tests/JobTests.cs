@@ -418,6 +418,10 @@ public class JobTests : GameTest
         Assert.Contains(audio.clip, music.gametracks);
         Assert.NotSame(first, audio.clip);
         Assert.True(audio.isPlaying);
+        music.gametracks = new[] { first };
+        Host.Run(audio.clip.length + 0.1f);
+        Assert.Same(first, audio.clip);
+        Assert.True(audio.isPlaying);
     }
 
     [Fact]

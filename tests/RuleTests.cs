@@ -6,7 +6,7 @@ using Xunit;
 public class RuleTests : GameTest
 {
     [Fact]
-    public void A_new_high_score_goes_in_at_its_rank_and_one_that_beats_none_opens_nothing()
+    public void A_new_high_score_goes_in_at_its_rank_from_the_mouse_or_the_pad_and_one_that_beats_none_opens_nothing()
     {
         for (var i = 0; i < 5; i++) PlayerPrefs.SetInt("TopScore" + i, 50 - 10 * i);
         Menu();
@@ -23,6 +23,12 @@ public class RuleTests : GameTest
         control.SendMessage("CheckScore", 25);
         Assert.NotEqual(5, MenuGUI.ScreenMode);
         Assert.Equal(1, Time.timeScale);
+
+        control.SendMessage("CheckScore", 55);
+        Host.Command("a");
+        control.SendMessage("CheckScore", 45);
+        Host.Command("a");
+        Assert.Equal(new[] { 60, 55, 50, 45, 40 }, TopScores());
     }
 
     [Fact]

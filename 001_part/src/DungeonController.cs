@@ -1160,7 +1160,7 @@ public class DungeonController : MonoBehaviour
 					}
 					else
 					{
-						MakeWallCell(CurCell, 2, 2);
+						MakeWallCell(CurCell, 1, 2);
 						CurCell.SetType(11);
 						CurCell.SetNeighborInvalid(2);
 						CurCell.SetNeighborInvalid(3);

@@ -857,8 +857,10 @@ public class MainMenuGUI : MonoBehaviour
                 GUI.color = Color.white;
                 enabled = true;
                 ScreenMode = 5;
-                // Clears the shift flag so the table is shifted again for this new score.
+                // Clears the shift flag and a controller save's hold on the page, so the table is drawn
+                // and shifted again for this new score.
                 ScoresReassigned = 0;
+                noupdate = false;
                 CurrentScore = highscore;
                 Time.timeScale = 0;
             }
@@ -1188,7 +1190,7 @@ public class MainMenuGUI : MonoBehaviour
                     }
                     Time.timeScale = 1;
                     lastJoystickInput = Time.realtimeSinceStartup + 0.25f;
-                    // Keeps page 5 from drawing once the component is enabled again.
+                    // Keeps page 5 from drawing until CheckScore opens it for a new score.
                     noupdate = true;
                     enabled = false;
                 }

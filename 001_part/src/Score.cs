@@ -280,6 +280,7 @@ public class Score : MonoBehaviour
   Lightning2 = GameObject.Find("Lightning2");
   if (Lightning2 != null)
    Destroy(Lightning2);
+  charged = 0;
   
   TrailRenderer[] lr = null;
   
@@ -437,6 +438,14 @@ public class Score : MonoBehaviour
   }
  }
 
+ // The engine sends this when the application goes to the background and when it comes back;
+ // going away pauses the game as the pause corner does.
+ public void OnApplicationPause(bool pause)
+ {
+  if (pause)
+   OnApplicationPaused();
+ }
+
  public void OnApplicationPaused()
  {
   if ((MainGUIControl.GetComponent(typeof(MainMenuGUI)) as MainMenuGUI).enabled == false)
@@ -495,16 +504,16 @@ public class Score : MonoBehaviour
    for (int i=0;i<scaledcharge;i +=1)
    {
     GUI.color = new Color(0,0,0, 0.4f);
-    GUI.DrawTexture(new Rect(2, Screen.height - i*texheight +2, texheight, texheight), ChargeTex);
-    GUI.DrawTexture(new Rect(Screen.width - texheight +2, Screen.height - i*texheight+2, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(2, Screen.height - (i+1)*texheight +2, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(Screen.width - texheight +2, Screen.height - (i+1)*texheight+2, texheight, texheight), ChargeTex);
     
     // Blends from chargecol1 at the bottom toward chargecol2 at the top, using i over the slot
     // count. The sine term pulses each block toward white while turbo lasts.
     Color scol = chargecol1 + (chargecol2 - chargecol1)*i / (Screen.height/texheight);
     GUI.color = scol + (Color.white - scol) * Mathf.Sin(TurboTimer*5 + i*0.09f);
     
-    GUI.DrawTexture(new Rect(0, Screen.height - i*texheight, texheight, texheight), ChargeTex);
-    GUI.DrawTexture(new Rect(Screen.width - texheight, Screen.height - i*texheight, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(0, Screen.height - (i+1)*texheight, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(Screen.width - texheight, Screen.height - (i+1)*texheight, texheight, texheight), ChargeTex);
     GUI.color = Color.white;
    }
   }
@@ -515,13 +524,13 @@ public class Score : MonoBehaviour
    {
     GUI.color = new Color(0,0,0, 0.4f);
     // A 2 px offset shadow at 40% black is drawn under each block.
-    GUI.DrawTexture(new Rect(2, Screen.height - i*texheight +2, texheight, texheight), ChargeTex);
-    GUI.DrawTexture(new Rect(Screen.width - texheight +2, Screen.height - i*texheight+2, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(2, Screen.height - (i+1)*texheight +2, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(Screen.width - texheight +2, Screen.height - (i+1)*texheight+2, texheight, texheight), ChargeTex);
     
     GUI.color =  chargecol1 + (chargecol2 - chargecol1)*i / (Screen.height/texheight);
     
-    GUI.DrawTexture(new Rect(0, Screen.height - i*texheight, texheight, texheight), ChargeTex);
-    GUI.DrawTexture(new Rect(Screen.width - texheight, Screen.height - i*texheight, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(0, Screen.height - (i+1)*texheight, texheight, texheight), ChargeTex);
+    GUI.DrawTexture(new Rect(Screen.width - texheight, Screen.height - (i+1)*texheight, texheight, texheight), ChargeTex);
     GUI.color = Color.white;
    }
   }

@@ -42,6 +42,7 @@ public class JoystickTopDown : MonoBehaviour {
 	 public void Disable() {
 		gameObject.active = false;
 		enumeratedJoysticks = false;
+		foreach (JoystickTopDown joystick in GameObject.FindObjectsOfType(typeof(JoystickTopDown))) joystick.enumeratedJoysticks = false;
 	}
 	
 	 public int GetFingerId()
@@ -73,8 +74,8 @@ public class JoystickTopDown : MonoBehaviour {
 	 void Update()
 	{
 		if (!enumeratedJoysticks) {
-			// The stick list is built once on the first Update. Disable clears the flag so it is
-			// rebuilt.
+			// The stick list is built once on the first Update. Disable clears the flag on every
+			// stick so each rebuilds it.
 			joysticks = GameObject.FindObjectsOfType(typeof(JoystickTopDown)) as JoystickTopDown[];
 			enumeratedJoysticks = true;
 		}

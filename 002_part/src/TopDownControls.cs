@@ -89,7 +89,7 @@ public class TopDownControls : MonoBehaviour
             if (name == "Player2") move = Quaternion.AngleAxis(CT[0].ang * 180 / 3.1415927f, Vector3.up) * new Vector3(beamsize * 0.5f, 0, 0) + CT[0].transform.position;
             velocity = speed * (move - character.transform.position);
         }
-        var newmove = default(Vector3);
+        var newmove = character.transform.position;
         if (ControlScheme == 1 && OtherChar != null)
         {
             // Joystick x is pushed away from or pulled toward screen centre, depending on height.
@@ -109,9 +109,11 @@ public class TopDownControls : MonoBehaviour
         v.y = 0;
         mTarget = character.transform.position + v;
         mTarget.y = hoverheight;
-        // Only the first Update places the character at newmove directly, without easing.
+        // Only the first Update places the character at newmove directly, without easing, at hover
+        // height; without the stick that is where it stands.
         if (JustStarted != 0)
         {
+            newmove.y = hoverheight;
             character.transform.position = newmove;
             JustStarted = 0;
         }
