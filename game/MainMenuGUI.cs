@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Screen = UnityEngine.Screen;
@@ -125,40 +124,30 @@ public class MainMenuGUI : MonoBehaviour
     /// </summary>
     public void ApplySoundLevel()
     {
-        GameObject MusicController = null as GameObject;
-        MusicController = GameObject.Find("MusicController");
+        GameObject MusicController = GameObject.Find("MusicController");
         if (MusicController != null) MusicController.SendMessage("AdjustVolume");
-        GameObject Player1 = null as GameObject;
-        Player1 = GameObject.Find("Player1");
+        GameObject Player1 = GameObject.Find("Player1");
         if (Player1 != null && Application.loadedLevelName != "endgame") Player1.SendMessage("AdjustVolume");
-        GameObject Player2 = null as GameObject;
-        Player2 = GameObject.Find("Player2");
+        GameObject Player2 = GameObject.Find("Player2");
         if (Player2 != null && Application.loadedLevelName != "endgame") Player2.SendMessage("AdjustVolume");
-        GameObject CamTarget = null as GameObject;
-        CamTarget = GameObject.Find("CamTarget");
+        GameObject CamTarget = GameObject.Find("CamTarget");
         // The stored SoundLevel 0..2 maps to volume 0, 0.5 or 1.0. The default 2 gives full
         // volume.
-        if (CamTarget != null) CamTarget.audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
-        GameObject BadExplosion = null as GameObject;
-        BadExplosion = GameObject.Find("BadExplosion");
+        if (CamTarget != null) CamTarget.audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+        GameObject BadExplosion = GameObject.Find("BadExplosion");
         if (BadExplosion != null)
-            BadExplosion.audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
-        GameObject Explosion = null as GameObject;
-        Explosion = GameObject.Find("Explosion");
-        if (Explosion != null) Explosion.audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
-        GameObject Explosion1 = null as GameObject;
-        Explosion1 = GameObject.Find("Explosion1");
-        if (Explosion1 != null) Explosion1.audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
-        GameObject Explosion2 = null as GameObject;
-        Explosion2 = GameObject.Find("Explosion2");
-        if (Explosion2 != null) Explosion2.audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
-        GameObject Explosion3 = null as GameObject;
-        Explosion3 = GameObject.Find("Explosion3");
-        if (Explosion3 != null) Explosion3.audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
-        GameObject Explosion4 = null as GameObject;
-        Explosion4 = GameObject.Find("Explosion4");
-        if (Explosion4 != null) Explosion4.audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
-        if (audio != null) audio.volume = (float) PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+            BadExplosion.audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+        GameObject Explosion = GameObject.Find("Explosion");
+        if (Explosion != null) Explosion.audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+        GameObject Explosion1 = GameObject.Find("Explosion1");
+        if (Explosion1 != null) Explosion1.audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+        GameObject Explosion2 = GameObject.Find("Explosion2");
+        if (Explosion2 != null) Explosion2.audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+        GameObject Explosion3 = GameObject.Find("Explosion3");
+        if (Explosion3 != null) Explosion3.audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+        GameObject Explosion4 = GameObject.Find("Explosion4");
+        if (Explosion4 != null) Explosion4.audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
+        if (audio != null) audio.volume = PlayerPrefs.GetInt("SoundLevel", 2)*0.5f;
     }
 
     /// <summary>
@@ -167,8 +156,7 @@ public class MainMenuGUI : MonoBehaviour
     /// </summary>
     public void ResumeAllSound()
     {
-        GameObject MusicController = null as GameObject;
-        MusicController = GameObject.Find("MusicController");
+        GameObject MusicController = GameObject.Find("MusicController");
         if (MusicController != null)
         {
             // Music gets "UnPause" whatever its priority. Its own source is restarted only if it
@@ -180,16 +168,14 @@ public class MainMenuGUI : MonoBehaviour
                 MusicController.audio.priority = 128;
             }
         }
-        GameObject Player1 = null as GameObject;
-        Player1 = GameObject.Find("Player1");
+        GameObject Player1 = GameObject.Find("Player1");
         if (Player1 != null && Player1.audio.priority == 0)
         {
             Player1.audio.Play();
             Player1.audio.priority = 128;
         }
 
-        GameObject Player2 = null as GameObject;
-        Player2 = GameObject.Find("Player2");
+        GameObject Player2 = GameObject.Find("Player2");
         if (Player2 != null && Player2.audio.priority == 0)
         {
             Player2.audio.Play();
@@ -197,16 +183,14 @@ public class MainMenuGUI : MonoBehaviour
         }
 
 
-        GameObject CamTarget = null as GameObject;
-        CamTarget = GameObject.Find("CamTarget");
+        GameObject CamTarget = GameObject.Find("CamTarget");
         if (CamTarget != null && CamTarget.audio.priority == 0)
         {
             CamTarget.audio.Play();
             CamTarget.audio.priority = 128;
         }
 
-        GameObject BadExplosion = null as GameObject;
-        BadExplosion = GameObject.Find("BadExplosion");
+        GameObject BadExplosion = GameObject.Find("BadExplosion");
         if (BadExplosion != null && BadExplosion.audio.priority == 0)
         {
             BadExplosion.audio.Play();
@@ -214,16 +198,14 @@ public class MainMenuGUI : MonoBehaviour
         }
 
 
-        GameObject Explosion = null as GameObject;
-        Explosion = GameObject.Find("Explosion");
+        GameObject Explosion = GameObject.Find("Explosion");
         if (Explosion != null && Explosion.audio.priority == 0)
         {
             Explosion.audio.Play();
             Explosion.audio.priority = 128;
         }
 
-        GameObject Explosion1 = null as GameObject;
-        Explosion1 = GameObject.Find("Explosion1");
+        GameObject Explosion1 = GameObject.Find("Explosion1");
         if (Explosion1 != null && Explosion1.audio.priority == 0)
         {
             Explosion1.audio.Play();
@@ -231,8 +213,7 @@ public class MainMenuGUI : MonoBehaviour
         }
 
 
-        GameObject Explosion2 = null as GameObject;
-        Explosion2 = GameObject.Find("Explosion2");
+        GameObject Explosion2 = GameObject.Find("Explosion2");
         if (Explosion2 != null && Explosion2.audio.priority == 0)
         {
             Explosion2.audio.Play();
@@ -240,8 +221,7 @@ public class MainMenuGUI : MonoBehaviour
         }
 
 
-        GameObject Explosion3 = null as GameObject;
-        Explosion3 = GameObject.Find("Explosion3");
+        GameObject Explosion3 = GameObject.Find("Explosion3");
         if (Explosion3 != null && Explosion3.audio.priority == 0)
         {
             Explosion3.audio.Play();
@@ -249,8 +229,7 @@ public class MainMenuGUI : MonoBehaviour
         }
 
 
-        GameObject Explosion4 = null as GameObject;
-        Explosion4 = GameObject.Find("Explosion4");
+        GameObject Explosion4 = GameObject.Find("Explosion4");
         if (Explosion4 != null && Explosion4.audio.priority == 0)
         {
             Explosion4.audio.Play();
@@ -281,8 +260,7 @@ public class MainMenuGUI : MonoBehaviour
         RateStyle.fontSize = (int) (0.0234375f*Screen.width);
         CreditsStyle.fontSize = (int) (0.0234375f*Screen.width);
         NewName = string.Empty;
-        GameObject ScoreGUI;
-        ScoreGUI = GameObject.Find("ScoreGUI");
+        GameObject ScoreGUI = GameObject.Find("ScoreGUI");
         if (ScoreGUI != null) ScoreGUI.SendMessage("FinishedLoading", null);
         // The graphics level is always reset to 1 here. It is not read from the saved settings.
         GraphicsLevel = 1;
@@ -294,12 +272,12 @@ public class MainMenuGUI : MonoBehaviour
         Rated = PlayerPrefs.GetInt("Rated", 0);
         // Top five names and scores are stored as keys "TopName0".."TopName4" and
         // "TopScore0".."TopScore4". Missing keys read as "None" and 0.
-        TopNames = (new string[5]);
-        TopScores = (new int[5]);
+        TopNames = new string[5];
+        TopScores = new int[5];
         for (int i = 0; i < 5; i++)
         {
-            TopNames[i] = PlayerPrefs.GetString(RuntimeServices.op_Addition("TopName", i.ToString()), "None");
-            TopScores[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition("TopScore", i.ToString()), 0);
+            TopNames[i] = PlayerPrefs.GetString("TopName" + i.ToString(), "None");
+            TopScores[i] = PlayerPrefs.GetInt("TopScore" + i.ToString(), 0);
         }
         ApplySoundLevel();
     }
@@ -534,16 +512,16 @@ public class MainMenuGUI : MonoBehaviour
             {
                 // Draws one row per rank. Row y = 0.3 + rank*0.1 of the screen height, so rank 4
                 // sits at 0.7.
-                int ForLoopCounter01 = 0;
-                while (ForLoopCounter01 < 5)
+                int rank = 0;
+                while (rank < 5)
                 {
                     GUI.Label(
-                        new Rect(Screen.width*0.35f, Screen.height*(0.3f + ForLoopCounter01*0.1f),
-                            Screen.width*0.2f, Screen.height*0.08f), TopNames[ForLoopCounter01], ButtonGuiStyle);
+                        new Rect(Screen.width*0.35f, Screen.height*(0.3f + rank*0.1f),
+                            Screen.width*0.2f, Screen.height*0.08f), TopNames[rank], ButtonGuiStyle);
                     GUI.Label(
-                        new Rect(Screen.width*0.6f, Screen.height*(0.3f + ForLoopCounter01*0.1f), Screen.width*0.2f,
-                            Screen.height*0.08f), TopScores[ForLoopCounter01].ToString(), ButtonGuiStyle);
-                    ForLoopCounter01++;
+                        new Rect(Screen.width*0.6f, Screen.height*(0.3f + rank*0.1f), Screen.width*0.2f,
+                            Screen.height*0.08f), TopScores[rank].ToString(), ButtonGuiStyle);
+                    rank++;
                 }
             }
             SetOptButtonColor(1);
@@ -616,60 +594,60 @@ public class MainMenuGUI : MonoBehaviour
             SetOptButtonColor(255);
             // i becomes the first rank the new score beats. CheckScore only opens this page when
             // some rank is beaten, so i is valid.
-            int ForLoopCounter01 = 0;
-            while (ForLoopCounter01 < 5)
+            int rank = 0;
+            while (rank < 5)
             {
-                if (CurrentScore > TopScores[ForLoopCounter01])
+                if (CurrentScore > TopScores[rank])
                 {
-                    i = ForLoopCounter01;
+                    i = rank;
                     break;
                 }
-                ForLoopCounter01++;
+                rank++;
             }
             GUI.Label(new Rect(Screen.width*0.3f, Screen.height*0.2f, Screen.width*0.2f, Screen.height*0.08f),
                 "High score!", ButtonGuiStyle);
-            for (int ForLoopCounter02 = 0; ForLoopCounter02 < 5; ForLoopCounter02++)
+            for (int slot = 0; slot < 5; slot++)
             {
-                if (ForLoopCounter02 < i)
+                if (slot < i)
                 {
                     GUI.Label(
-                        new Rect(Screen.width*0.35f, Screen.height*(0.3f + ForLoopCounter02*0.1f),
-                            Screen.width*0.2f, Screen.height*0.08f), TopNames[ForLoopCounter02], ButtonGuiStyle);
+                        new Rect(Screen.width*0.35f, Screen.height*(0.3f + slot*0.1f),
+                            Screen.width*0.2f, Screen.height*0.08f), TopNames[slot], ButtonGuiStyle);
                     GUI.Label(
-                        new Rect(Screen.width*0.6f, Screen.height*(0.3f + ForLoopCounter02*0.1f), Screen.width*0.2f,
-                            Screen.height*0.08f), TopScores[ForLoopCounter02].ToString(), ButtonGuiStyle);
+                        new Rect(Screen.width*0.6f, Screen.height*(0.3f + slot*0.1f), Screen.width*0.2f,
+                            Screen.height*0.08f), TopScores[slot].ToString(), ButtonGuiStyle);
                 }
-                if (ForLoopCounter02 == i)
+                if (slot == i)
                 {
-                    j = ForLoopCounter02;
+                    j = slot;
                     GUI.Label(
-                        new Rect(Screen.width*0.6f, Screen.height*(0.3f + ForLoopCounter02*0.1f), Screen.width*0.2f,
+                        new Rect(Screen.width*0.6f, Screen.height*(0.3f + slot*0.1f), Screen.width*0.2f,
                             Screen.height*0.08f), CurrentScore.ToString(), ButtonGuiStyle);
                 }
                 // Moves ranks i..3 down one place, from the bottom up, and drops rank 4. Example:
                 // scores 50,40,30,20,10 with a new score of 35 give i = 2 and the table
                 // 50,40,30,30,20. Slot 2 is replaced on save.
-                if (ForLoopCounter02 > i)
+                if (slot > i)
                 {
                     // The shift and the drawing of the lower rows are done once here, then the
                     // outer loop stops.
-                    ForLoopCounter01 = 4;
-                    while (ForLoopCounter01 > i)
+                    rank = 4;
+                    while (rank > i)
                     {
                         if (ScoresReassigned == 0)
                         {
-                            TopNames[ForLoopCounter01] = TopNames[ForLoopCounter01 - 1];
-                            TopScores[ForLoopCounter01] = TopScores[ForLoopCounter01 - 1];
+                            TopNames[rank] = TopNames[rank - 1];
+                            TopScores[rank] = TopScores[rank - 1];
                         }
                         GUI.Label(
-                            new Rect(Screen.width*0.35f, Screen.height*(0.3f + ForLoopCounter01*0.1f),
-                                Screen.width*0.2f, Screen.height*0.08f), TopNames[ForLoopCounter01],
+                            new Rect(Screen.width*0.35f, Screen.height*(0.3f + rank*0.1f),
+                                Screen.width*0.2f, Screen.height*0.08f), TopNames[rank],
                             ButtonGuiStyle);
                         GUI.Label(
-                            new Rect(Screen.width*0.6f, Screen.height*(0.3f + ForLoopCounter01*0.1f),
+                            new Rect(Screen.width*0.6f, Screen.height*(0.3f + rank*0.1f),
                                 Screen.width*0.2f, Screen.height*0.08f),
-                            TopScores[ForLoopCounter01].ToString(), ButtonGuiStyle);
-                        ForLoopCounter01--;
+                            TopScores[rank].ToString(), ButtonGuiStyle);
+                        rank--;
                     }
                     ScoresReassigned = 1;
                     break;
@@ -683,24 +661,24 @@ public class MainMenuGUI : MonoBehaviour
                 audio.Play();
                 // Writes all five ranks back to PlayerPrefs with the new score and name at rank i.
                 // An empty name is stored as "Someone".
-                for (ForLoopCounter01 = 0; ForLoopCounter01 < 5; ForLoopCounter01++)
+                for (rank = 0; rank < 5; rank++)
                 {
-                    if (ForLoopCounter01 == i)
+                    if (rank == i)
                     {
-                        TopScores[ForLoopCounter01] = CurrentScore;
-                        if (NewName == string.Empty) TopNames[ForLoopCounter01] = "Someone";
+                        TopScores[rank] = CurrentScore;
+                        if (NewName == string.Empty) TopNames[rank] = "Someone";
                         else
                         {
                             NewName = NewName.Replace("\n", string.Empty);
                             NewName = NewName.Trim();
                             if (NewName.Length > 16) NewName = NewName.Substring(0, 15);
-                            TopNames[ForLoopCounter01] = NewName;
+                            TopNames[rank] = NewName;
                         }
                     }
-                    PlayerPrefs.SetString(RuntimeServices.op_Addition("TopName", ForLoopCounter01.ToString()),
-                        TopNames[ForLoopCounter01]);
-                    PlayerPrefs.SetInt(RuntimeServices.op_Addition("TopScore", ForLoopCounter01.ToString()),
-                        TopScores[ForLoopCounter01]);
+                    PlayerPrefs.SetString("TopName" + rank.ToString(),
+                        TopNames[rank]);
+                    PlayerPrefs.SetInt("TopScore" + rank.ToString(),
+                        TopScores[rank]);
                     Time.timeScale = 1;
                     ScreenMode = 0;
                     enabled = false;
@@ -718,7 +696,7 @@ public class MainMenuGUI : MonoBehaviour
                 NewName, 13, InputStyle);
             // The touch keyboard is opened once. Afterwards its text, cut to 8 characters,
             // replaces the name on every pass.
-            if (RuntimeServices.EqualityOperator(KB, null)) KB = TouchScreenKeyboard.Open(string.Empty);
+            if (KB == null) KB = TouchScreenKeyboard.Open(string.Empty);
             else NewName = KB.text.Length > 8 ? KB.text.Substring(0, 8) : KB.text;
         }
         if (ScreenMode == 6)
@@ -849,10 +827,10 @@ public class MainMenuGUI : MonoBehaviour
     {
         // Reloads the top five first, so the comparison uses the saved table.
         Start();
-        int ForLoopCounter01 = 0;
-        while (ForLoopCounter01 < 5)
+        int rank = 0;
+        while (rank < 5)
         {
-            if (highscore > TopScores[ForLoopCounter01])
+            if (highscore > TopScores[rank])
             {
                 GUI.color = Color.white;
                 enabled = true;
@@ -864,7 +842,7 @@ public class MainMenuGUI : MonoBehaviour
                 CurrentScore = highscore;
                 Time.timeScale = 0;
             }
-            ForLoopCounter01++;
+            rank++;
         }
     }
 
@@ -1159,34 +1137,34 @@ public class MainMenuGUI : MonoBehaviour
                 {
                     audio.Play();
                     int i = 0;
-                    int ForLoopCounter01 = 0;
-                    while (ForLoopCounter01 < 5)
+                    int rank = 0;
+                    while (rank < 5)
                     {
-                        if (CurrentScore > TopScores[ForLoopCounter01])
+                        if (CurrentScore > TopScores[rank])
                         {
-                            i = ForLoopCounter01;
+                            i = rank;
                             break;
                         }
-                        ForLoopCounter01++;
+                        rank++;
                     }
-                    for (int ForLoopCounter02 = 0; ForLoopCounter02 < 5; ForLoopCounter02++)
+                    for (int slot = 0; slot < 5; slot++)
                     {
-                        if (ForLoopCounter02 == i)
+                        if (slot == i)
                         {
-                            TopScores[ForLoopCounter02] = CurrentScore;
-                            if (NewName == string.Empty) TopNames[ForLoopCounter02] = "Someone";
+                            TopScores[slot] = CurrentScore;
+                            if (NewName == string.Empty) TopNames[slot] = "Someone";
                             else
                             {
                                 NewName = NewName.Replace("\n", string.Empty);
                                 NewName = NewName.Trim();
                                 if (NewName.Length > 8) NewName = NewName.Substring(0, 8);
-                                TopNames[ForLoopCounter02] = NewName;
+                                TopNames[slot] = NewName;
                             }
                         }
-                        PlayerPrefs.SetString(RuntimeServices.op_Addition("TopName", ForLoopCounter02.ToString()),
-                            TopNames[ForLoopCounter02]);
-                        PlayerPrefs.SetInt(RuntimeServices.op_Addition("TopScore", ForLoopCounter02.ToString()),
-                            TopScores[ForLoopCounter02]);
+                        PlayerPrefs.SetString("TopName" + slot.ToString(),
+                            TopNames[slot]);
+                        PlayerPrefs.SetInt("TopScore" + slot.ToString(),
+                            TopScores[slot]);
                     }
                     Time.timeScale = 1;
                     lastJoystickInput = Time.realtimeSinceStartup + 0.25f;
