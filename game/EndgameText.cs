@@ -28,7 +28,7 @@ public class EndgameText : MonoBehaviour
 
 	private float globaltime;
 
-	private global::UnityEngine.TextMesh TextComp;
+	private TextMesh TextComp;
 
 	public virtual void Start()
 	{
@@ -46,21 +46,21 @@ public class EndgameText : MonoBehaviour
 			fulltext[3] = "Engineer's log. Entry 3 \n The hoverbot excells at \n navigation, but there are \n observable side effects,\n just as we feared. Some units \n showed signs of spontaneous \n consciousness, which \n manifested itself as curiosity \n and sometimes even \n suicidal tendencies.";
 			fulltext[4] = "Engineer's log. Entry 4 \n Thankfully, the bot has \n no way of communication, \n so the users may never even \n notice it is sentient. \n We will advise and enforce \n the immediate destruction \n of the hoverbots that manage \n to communicate or show their \n intelligence.";
 		}
-		global::UnityEngine.Time.timeScale = 1f;
+		Time.timeScale = 1f;
 		started = 0;
 	}
 
 	public virtual void Update()
 	{
-		elapsed += global::UnityEngine.Time.deltaTime;
-		globaltime += global::UnityEngine.Time.deltaTime;
-		if (global::UnityEngine.GameObject.Find("ScoreGUI") != null)
+		elapsed += Time.deltaTime;
+		globaltime += Time.deltaTime;
+		if (GameObject.Find("ScoreGUI") != null)
 		{
 			// Once duration has passed, TheEnd is sent every frame while ScoreGUI exists, not
 			// once.
 			if (globaltime >= duration)
 			{
-				global::UnityEngine.GameObject.Find("ScoreGUI").SendMessage("TheEnd");
+				GameObject.Find("ScoreGUI").SendMessage("TheEnd");
 			}
 		}
 		// Nothing types for the first 25 seconds; elapsed is then reset so the first character
@@ -80,7 +80,7 @@ public class EndgameText : MonoBehaviour
 		}
 		// At most one character is added per frame, so a chardelay shorter than a frame still
 		// types one per frame.
-		if (elapsed >= chardelay && charcounter < ((string)fulltext[curpage]).Length)
+		if (elapsed >= chardelay && charcounter < fulltext[curpage].Length)
 		{
 			elapsed = 0f;
 			ScreenText = ScreenText + fulltext[curpage][charcounter].ToString();
@@ -103,7 +103,7 @@ public class EndgameText : MonoBehaviour
 				curpage = 0;
 			}
 		}
-		TextComp = this.gameObject.GetComponent(typeof(global::UnityEngine.TextMesh)) as global::UnityEngine.TextMesh;
+		TextComp = gameObject.GetComponent(typeof(TextMesh)) as TextMesh;
 		TextComp.text = ScreenText;
 	}
 }

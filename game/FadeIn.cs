@@ -21,14 +21,12 @@ public class FadeIn : MonoBehaviour
 		// alpha 0.75.
 		if (!(timeFaded >= timeFade))
 		{
-			float num = 1f - timeFaded / timeFade;
-			Color color = global::UnityEngine.GUI.color;
-			float num2;
-			color.a = num2 = num;
-			Color color2;
-			global::UnityEngine.GUI.color = color2 = color;
-			global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(0f, 0f, (float)global::UnityEngine.Screen.width, (float)global::UnityEngine.Screen.height), bgtex);
-			timeFaded += global::UnityEngine.Time.deltaTime;
+			float alpha = 1f - timeFaded / timeFade;
+			Color color = GUI.color;
+			color.a = alpha;
+			GUI.color = color;
+			GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), bgtex);
+			timeFaded += Time.deltaTime;
 		}
 	}
 

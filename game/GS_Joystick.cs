@@ -23,14 +23,14 @@ public class GS_Joystick : MonoBehaviour
 
 	public virtual void Disable()
 	{
-		((GameObject)this.gameObject).active = false;
+		gameObject.active = false;
 	}
 
 	public virtual void Update()
 	{
 		// Speed is added per frame, not scaled by deltaTime, so drift depends on frame rate.
-		position.x = position.x + global::UnityEngine.Input.GetAxis(axis_h) * speed;
-		position.y = position.y + global::UnityEngine.Input.GetAxis(axis_v) * speed;
+		position.x = position.x + Input.GetAxis(axis_h) * speed;
+		position.y = position.y + Input.GetAxis(axis_v) * speed;
 		// Position is kept in the 0..1 range; OnGUI scales it by the screen size.
 		if (position.x < 0f)
 		{
@@ -54,7 +54,7 @@ public class GS_Joystick : MonoBehaviour
 	{
 		if (guitex != null)
 		{
-			global::UnityEngine.GUI.DrawTexture(new global::UnityEngine.Rect(position.x * (float)global::UnityEngine.Screen.width - (float)guitex.width * 0.5f, (float)global::UnityEngine.Screen.height - position.y * (float)global::UnityEngine.Screen.height - (float)guitex.height * 0.5f, (float)guitex.width, (float)guitex.height), guitex);
+			GUI.DrawTexture(new Rect(position.x * Screen.width - guitex.width * 0.5f, Screen.height - position.y * Screen.height - guitex.height * 0.5f, guitex.width, guitex.height), guitex);
 		}
 	}
 }

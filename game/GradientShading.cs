@@ -16,18 +16,18 @@ public class GradientShading : MonoBehaviour
 		ymax = 750f;
 		// Brightness grows with z over a 0..750 span; e.g. z 375 gives 0.5, and z 30 is clamped up
 		// to 0.1.
-		col = new Color(((GameObject)this.gameObject).transform.position.z / (ymax - ymin), ((GameObject)this.gameObject).transform.position.z / (ymax - ymin), ((GameObject)this.gameObject).transform.position.z / (ymax - ymin), 1f);
-		col.r = global::UnityEngine.Mathf.Clamp(col.r, 0.1f, 1f);
-		col.g = global::UnityEngine.Mathf.Clamp(col.g, 0.1f, 1f);
-		col.b = global::UnityEngine.Mathf.Clamp(col.b, 0.1f, 1f);
-		((GameObject)this.gameObject).renderer.materials[0].SetColor("_Color", col);
+		col = new Color(transform.position.z / (ymax - ymin), transform.position.z / (ymax - ymin), transform.position.z / (ymax - ymin), 1f);
+		col.r = Mathf.Clamp(col.r, 0.1f, 1f);
+		col.g = Mathf.Clamp(col.g, 0.1f, 1f);
+		col.b = Mathf.Clamp(col.b, 0.1f, 1f);
+		renderer.materials[0].SetColor("_Color", col);
 		// Only the first material was set above; this loop repeats it for all materials when there
 		// are several.
-		if (((Array)((GameObject)this.gameObject).renderer.materials).Length > 1)
+		if (renderer.materials.Length > 1)
 		{
-			for (int i = 0; i < ((Array)((GameObject)this.gameObject).renderer.materials).Length; i++)
+			for (int i = 0; i < renderer.materials.Length; i++)
 			{
-				((GameObject)this.gameObject).renderer.materials[i].SetColor("_Color", col);
+				renderer.materials[i].SetColor("_Color", col);
 			}
 		}
 	}

@@ -18,7 +18,7 @@ public class TurboBillboard : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.scorecnt = (Score)UnityEngine.GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		this.scorecnt = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
 	}
 
 	public virtual void Update()
@@ -26,15 +26,11 @@ public class TurboBillboard : MonoBehaviour
 		// Follows tr, then sits 2 units above it. For example, tr at y=1 puts the billboard at
 		// y=3.
 		base.transform.position = this.tr.position;
-		float num = base.transform.position.y + 2f;
-		Vector3 vector3 = base.transform.position;
-		num = num;
-		vector3.y = num;
-		Vector3 vector31 = vector3;
-		vector3 = vector31;
-		base.transform.position = vector31;
+		Vector3 position = base.transform.position;
+		position.y = position.y + 2f;
+		base.transform.position = position;
 		// Copies the camera's forward so the quad always faces the view.
-		base.transform.forward = ((Component)this.cam).transform.forward;
+		base.transform.forward = this.cam.transform.forward;
 	}
 
 	public virtual void Main()

@@ -15,17 +15,17 @@ public class WinGUI : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		((Component)this).active = false;
+		this.active = false;
 	}
 
 	public virtual void Activate()
 	{
-		((Component)this).active = true;
+		this.active = true;
 	}
 
 	public virtual void OnGUI()
 	{
-		if (GUI.Button(new Rect((float)Screen.width * 0.5f - 80f, (float)Screen.height * 0.5f + 20f, 160f, 40f), "Continue"))
+		if (GUI.Button(new Rect(Screen.width * 0.5f - 80f, Screen.height * 0.5f + 20f, 160f, 40f), "Continue"))
 		{
 			// Reloads the current scene and restores normal time in case play was frozen.
 			Application.LoadLevel(Application.loadedLevelName);

@@ -27,8 +27,6 @@ public class Zap : MonoBehaviour
 	public virtual void Update()
 	{
 		Color color;
-		color=new Color();
-		LineRenderer component = null;
 		// When the player is dead the beam is removed at once, with no fade.
 		if (this.score.dead == 1)
 		{
@@ -36,21 +34,21 @@ public class Zap : MonoBehaviour
 			UnityEngine.Object.Destroy(this);
 			return;
 		}
-		component = (LineRenderer)((Component)this).GetComponent(typeof(LineRenderer));
-		component.SetPosition(0, this.coord1.position);
+		LineRenderer line = (LineRenderer)GetComponent(typeof(LineRenderer));
+		line.SetPosition(0, this.coord1.position);
 		// The middle point is 2 units above the midpoint of the ends, which bends the beam into an
 		// arc.
-		component.SetPosition(1, 0.5f * (this.coord1.position + this.coord2) + new Vector3(0f, 2f, 0f));
-		component.SetPosition(2, this.coord2);
+		line.SetPosition(1, 0.5f * (this.coord1.position + this.coord2) + new Vector3(0f, 2f, 0f));
+		line.SetPosition(2, this.coord2);
 		if (this.elapsed > this.duration)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
 		this.elapsed = this.elapsed + Time.deltaTime;
-		color = ((Component)this).renderer.materials[0].GetColor("_TintColor");
+		color = this.renderer.materials[0].GetColor("_TintColor");
 		// Alpha falls linearly. With duration 0.5 and elapsed 0.25, alpha is 0.5.
 		color.a = 1f - this.elapsed / this.duration;
-		((Component)this).renderer.materials[0].SetColor("_TintColor", color);
+		this.renderer.materials[0].SetColor("_TintColor", color);
 	}
 
 	public virtual void Main()

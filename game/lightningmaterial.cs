@@ -31,30 +31,25 @@ public class lightningmaterial : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Score component = null;
 		Color color;
-		color=new Color();
-		LineRenderer lineRenderer = null;
-		Color[] colorArray = null;
-		colorArray = new Color[this.renderer.materials.Length];
-		Color[] colorArray1 = colorArray;
+		Color[] colorArray = new Color[this.renderer.materials.Length];
 		// Turbo tints are listed by material index.
-		colorArray1[0] = new Color(0.5f, 0f, 1f, 1f);
-		colorArray1[1] = new Color(0.6f, 0f, 0.9f, 1f);
-		colorArray1[2] = new Color(0.3f, 0f, 1f, 1f);
-		colorArray1[3] = new Color(0f, 0f, 1f, 1f);
-		lineRenderer = (UnityEngine.LineRenderer)((Component)this).GetComponent(typeof(LineRenderer));
+		colorArray[0] = new Color(0.5f, 0f, 1f, 1f);
+		colorArray[1] = new Color(0.6f, 0f, 0.9f, 1f);
+		colorArray[2] = new Color(0.3f, 0f, 1f, 1f);
+		colorArray[3] = new Color(0f, 0f, 1f, 1f);
+		LineRenderer lineRenderer = (LineRenderer)GetComponent(typeof(LineRenderer));
 		if (this.p1 != null && this.p2 != null)
 		{
 			lineRenderer.SetPosition(0, this.p1.transform.position);
 			lineRenderer.SetPosition(1, this.p2.transform.position);
 		}
-		if (UnityEngine.GameObject.Find("ScoreGUI") == null)
+		if (GameObject.Find("ScoreGUI") == null)
 		{
 			return;
 		}
-		component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
-		if (component.IsTurbo == 1)
+		Score score = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		if (score.IsTurbo == 1)
 		{
 			// Turbo widens the bolt from 1.5 to 8.
 			lineRenderer.SetWidth(8f, 8f);
@@ -67,7 +62,7 @@ public class lightningmaterial : MonoBehaviour
 		{
 			color = this.renderer.materials[i].GetColor("_TintColor");
 			// Outside turbo the tint is white. Alpha carries over so the fade continues.
-			if (component.IsTurbo != 1)
+			if (score.IsTurbo != 1)
 			{
 				color = new Color(1f, 1f, 1f, color.a);
 			}
