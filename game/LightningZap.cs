@@ -10,29 +10,25 @@ public class LightningZap : MonoBehaviour
 	{
 		// The explosion pool is cached once and refreshed in MakePoof when a destroyed entry is
 		// found.
-		explosions = global::UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)) as ParticleSystem[];
+		explosions = FindObjectsOfType(typeof(ParticleSystem)) as ParticleSystem[];
 	}
 
 	public virtual void Enable()
 	{
-		ParticleSystem particleSystem = null;
-		SphereCollider sphereCollider = null;
-		particleSystem = ((GameObject)this.gameObject).GetComponent(typeof(ParticleSystem)) as ParticleSystem;
+		ParticleSystem particleSystem = GetComponent(typeof(ParticleSystem)) as ParticleSystem;
 		particleSystem.Play();
-		sphereCollider = ((Component)((GameObject)this.gameObject).collider).GetComponent(typeof(SphereCollider)) as SphereCollider;
-		((Collider)sphereCollider).enabled = true;
+		SphereCollider sphereCollider = collider.GetComponent(typeof(SphereCollider)) as SphereCollider;
+		sphereCollider.enabled = true;
 	}
 
 	public virtual void Disable()
 	{
-		ParticleSystem particleSystem = null;
-		SphereCollider sphereCollider = null;
-		particleSystem = ((GameObject)this.gameObject).GetComponent(typeof(ParticleSystem)) as ParticleSystem;
+		ParticleSystem particleSystem = GetComponent(typeof(ParticleSystem)) as ParticleSystem;
 		particleSystem.Stop();
-		sphereCollider = ((Component)((GameObject)this.gameObject).collider).GetComponent(typeof(SphereCollider)) as SphereCollider;
+		SphereCollider sphereCollider = collider.GetComponent(typeof(SphereCollider)) as SphereCollider;
 		if (sphereCollider != null)
 		{
-			((Collider)sphereCollider).enabled = false;
+			sphereCollider.enabled = false;
 		}
 	}
 
@@ -42,13 +38,12 @@ public class LightningZap : MonoBehaviour
 
 	public virtual void OnCollisionEnter(Collision Col)
 	{
-		Score score = null;
 		// Layer 14 is set first so the same crate cannot score again before it is destroyed.
-		if (((GameObject)((Collider)Col.collider).gameObject).layer == 10 || ((GameObject)((Collider)Col.collider).gameObject).layer == 15)
+		if (Col.collider.gameObject.layer == 10 || Col.collider.gameObject.layer == 15)
 		{
-			((GameObject)((Collider)Col.collider).gameObject).layer = 14;
-			MakePoof((GameObject)((Collider)Col.collider).gameObject);
-			score = global::UnityEngine.GameObject.Find("ScoreGUI").GetComponent(typeof(Score)) as Score;
+			Col.collider.gameObject.layer = 14;
+			MakePoof(Col.collider.gameObject);
+			Score score = GameObject.Find("ScoreGUI").GetComponent(typeof(Score)) as Score;
 			score.score = score.score + 1;
 			score.charge = score.charge + 1;
 		}
@@ -56,61 +51,51 @@ public class LightningZap : MonoBehaviour
 
 	public virtual void MakePoof(GameObject Crate)
 	{
-		int num = default(int);
+		int alreadyFound = 0;
 		ParticleSystem particleSystem = null;
-		GameObject gameObject = null;
-		Zap zap = null;
-		gameObject = (GameObject)global::UnityEngine.Object.Instantiate(global::UnityEngine.GameObject.Find("LightningZap"));
-		if (gameObject != null)
+		GameObject zapObject = (GameObject)Instantiate(GameObject.Find("LightningZap"));
+		if (zapObject != null)
 		{
-			zap = gameObject.GetComponent(typeof(Zap)) as Zap;
-			((Behaviour)zap).enabled = true;
-			zap.coord1 = ((GameObject)this.gameObject).transform;
+			Zap zap = zapObject.GetComponent(typeof(Zap)) as Zap;
+			zap.enabled = true;
+			zap.coord1 = transform;
 			zap.coord2 = Crate.transform.position;
 		}
-		num = 0;
-		float num2;
-		Vector3 val;
-		System.Collections.IEnumerator enumerator = ((Array)explosions).GetEnumerator();
 		// A null entry means a pooled system was destroyed; the whole list is fetched again.
-		while (enumerator.MoveNext())
+		foreach (ParticleSystem found in explosions)
 		{
-			particleSystem = (ParticleSystem)enumerator.Current;
+			particleSystem = found;
 			if (particleSystem == null)
 			{
-				explosions = global::UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)) as ParticleSystem[];
+				explosions = FindObjectsOfType(typeof(ParticleSystem)) as ParticleSystem[];
 				break;
 			}
 		}
-		System.Collections.IEnumerator enumerator2 = ((Array)explosions).GetEnumerator();
 		// The first idle system on layer 12 is reused; if all are busy no explosion plays, but the
 		// crate is still destroyed.
-		while (enumerator2.MoveNext())
+		foreach (ParticleSystem found in explosions)
 		{
-			particleSystem = (ParticleSystem)enumerator2.Current;
+			particleSystem = found;
 			if (particleSystem.isPlaying)
 			{
 				continue;
 			}
-			if (((GameObject)((Component)particleSystem).gameObject).layer == 12)
+			if (particleSystem.gameObject.layer == 12)
 			{
-				num = 1;
+				alreadyFound = 1;
 				break;
 			}
 		}
-		if (num != 0)
+		if (alreadyFound != 0)
 		{
-			((Component)particleSystem).transform.position = Crate.transform.position;
-			num2 = ((Component)particleSystem).transform.position.y + 2f;
-			val = ((Component)particleSystem).transform.position;
-			float num3;
-			val.y = num3 = num2;
-			Vector3 val2;
-			((Component)particleSystem).transform.position = val2 = val;
-			((GameObject)((Component)particleSystem).gameObject).transform.position = ((Component)particleSystem).transform.position;
-			((GameObject)((Component)particleSystem).gameObject).audio.Play(0uL);
+			particleSystem.transform.position = Crate.transform.position;
+			Vector3 position = particleSystem.transform.position;
+			position.y += 2f;
+			particleSystem.transform.position = position;
+			particleSystem.gameObject.transform.position = particleSystem.transform.position;
+			particleSystem.gameObject.audio.Play();
 			particleSystem.Play();
 		}
-		global::UnityEngine.Object.Destroy(Crate);
+		Destroy(Crate);
 	}
 }

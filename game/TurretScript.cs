@@ -25,25 +25,21 @@ public class TurretScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		GameObject gameObject = GameObject.Find("CamTarget");
-		if (gameObject == null)
+		GameObject camTarget = GameObject.Find("CamTarget");
+		if (camTarget == null)
 		{
 			return;
 		}
 		// Forward is turret minus target, so it points away from CamTarget. The y of that vector
 		// is then cleared.
-		base.transform.forward = base.transform.position - gameObject.transform.position;
-		int num = 0;
-		Vector3 vector3 = base.transform.forward;
-		float single = (float)num;
+		base.transform.forward = base.transform.position - camTarget.transform.position;
+		Vector3 forward = base.transform.forward;
 		// With y zeroed the turret only turns about the vertical axis and never tilts.
-		vector3.y = single;
-		Vector3 vector31 = vector3;
-		vector3 = vector31;
-		base.transform.forward = vector31;
+		forward.y = 0f;
+		base.transform.forward = forward;
 		// Out of range the timer neither grows nor resets, so it resumes from its stored value on
 		// re-entry.
-		if ((gameObject.transform.position - base.transform.position).magnitude >= this.radius)
+		if ((camTarget.transform.position - base.transform.position).magnitude >= this.radius)
 		{
 			return;
 		}
@@ -53,14 +49,14 @@ public class TurretScript : MonoBehaviour
 		if (this.lastshot > this.shootdelay)
 		{
 			this.lastshot = 0f;
-			this.Shoot(gameObject);
+			this.Shoot(camTarget);
 		}
 	}
 
 	public virtual void Shoot(GameObject P)
 	{
-		Score component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
-		if (component.dead == 1 || component.Loading == 1)
+		Score score = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		if (score.dead == 1 || score.Loading == 1)
 		{
 			return;
 		}
@@ -68,23 +64,23 @@ public class TurretScript : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.projectile);
-		ProjectileScript projectileScript = (ProjectileScript)gameObject.GetComponent(typeof(ProjectileScript));
+		GameObject shot = (GameObject)Instantiate(this.projectile);
+		ProjectileScript projectileScript = (ProjectileScript)shot.GetComponent(typeof(ProjectileScript));
 		if (projectileScript == null)
 		{
 			return;
 		}
-		Transform transforms = base.transform.Find("shootaim");
-		gameObject.transform.position = transforms.position;
+		Transform shootaim = base.transform.Find("shootaim");
+		shot.transform.position = shootaim.position;
 		// Aim is taken from the turret origin, not from shootaim. It is normalized, so projspeed
 		// alone sets the pace.
 		projectileScript.dir = Vector3.Normalize(P.transform.position - base.transform.position);
 		projectileScript.speed = this.projspeed;
-		GameObject gameObject1 = GameObject.Find("GUIControl");
+		GameObject guiControl = GameObject.Find("GUIControl");
 		MainMenuGUI mainMenuGUI = null;
-		if (gameObject1 != null)
+		if (guiControl != null)
 		{
-			mainMenuGUI = (MainMenuGUI)gameObject1.GetComponent(typeof(MainMenuGUI));
+			mainMenuGUI = (MainMenuGUI)guiControl.GetComponent(typeof(MainMenuGUI));
 			if (mainMenuGUI != null)
 			{
 				// Volume is half the menu sound level. Without GUIControl the previous volume
@@ -97,9 +93,9 @@ public class TurretScript : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider Col)
 	{
-		Score component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		Score score = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
 		ParticleSystem particleSystem = (ParticleSystem)GameObject.Find("BadExplosion").GetComponent(typeof(ParticleSystem));
-		if (component.Loading == 1)
+		if (score.Loading == 1)
 		{
 			return;
 		}
@@ -113,31 +109,27 @@ public class TurretScript : MonoBehaviour
 			}
 			Col.gameObject.SendMessage("Die");
 		}
-		if (component.Loading == 1)
+		if (score.Loading == 1)
 		{
 			return;
 		}
 		// Outside turbo, a layer 9 collider is made non-kinematic so physics can push it.
-		if (Col.gameObject.layer == 9 && component.IsTurbo == 0)
+		if (Col.gameObject.layer == 9 && score.IsTurbo == 0)
 		{
 			Col.rigidbody.isKinematic = false;
 		}
 		// In turbo, a layer 9 hit lifts the explosion 2 units above the turret and destroys the
 		// turret. It then tells the score object to reset turbo.
-		if (component.IsTurbo == 1 && Col.gameObject.layer == 9 && particleSystem != null)
+		if (score.IsTurbo == 1 && Col.gameObject.layer == 9 && particleSystem != null)
 		{
 			particleSystem.transform.position = base.gameObject.transform.position;
-			float single = particleSystem.transform.position.y + 2f;
-			Vector3 vector3 = particleSystem.transform.position;
-			single = single;
-			vector3.y = single;
-			Vector3 vector31 = vector3;
-			vector3 = vector31;
-			particleSystem.transform.position = vector31;
+			Vector3 position = particleSystem.transform.position;
+			position.y += 2f;
+			particleSystem.transform.position = position;
 			particleSystem.Play();
 			particleSystem.audio.Play();
-			UnityEngine.Object.Destroy(base.gameObject);
-			((Component)component).gameObject.SendMessage("ResetTurbo");
+			Destroy(base.gameObject);
+			score.gameObject.SendMessage("ResetTurbo");
 		}
 	}
 

@@ -25,22 +25,18 @@ public class TurretTripleScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		GameObject gameObject = GameObject.Find("CamTarget");
-		if (gameObject == null)
+		GameObject camTarget = GameObject.Find("CamTarget");
+		if (camTarget == null)
 		{
 			return;
 		}
 		// Faces away from CamTarget along the ground plane. Only yaw changes.
-		base.transform.forward = base.transform.position - gameObject.transform.position;
-		int num = 0;
-		Vector3 vector3 = base.transform.forward;
-		float single = (float)num;
-		vector3.y = single;
-		Vector3 vector31 = vector3;
-		vector3 = vector31;
-		base.transform.forward = vector31;
+		base.transform.forward = base.transform.position - camTarget.transform.position;
+		Vector3 forward = base.transform.forward;
+		forward.y = 0f;
+		base.transform.forward = forward;
 		// Beyond radius no shot is timed. The accumulated time is kept for later.
-		if ((gameObject.transform.position - base.transform.position).magnitude >= this.radius)
+		if ((camTarget.transform.position - base.transform.position).magnitude >= this.radius)
 		{
 			return;
 		}
@@ -49,14 +45,14 @@ public class TurretTripleScript : MonoBehaviour
 		if (this.lastshot > this.shootdelay)
 		{
 			this.lastshot = 0f;
-			this.Shoot(gameObject);
+			this.Shoot(camTarget);
 		}
 	}
 
 	public virtual void Shoot(GameObject P)
 	{
-		Score component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
-		if (component.dead == 1 || component.Loading == 1)
+		Score score = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		if (score.dead == 1 || score.Loading == 1)
 		{
 			return;
 		}
@@ -64,23 +60,23 @@ public class TurretTripleScript : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.projectile);
-		GameObject gameObject1 = (GameObject)UnityEngine.Object.Instantiate(this.projectile);
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(this.projectile);
-		ProjectileScript projectileScript = (ProjectileScript)gameObject.GetComponent(typeof(ProjectileScript));
-		ProjectileScript projectileScript1 = (ProjectileScript)gameObject1.GetComponent(typeof(ProjectileScript));
-		ProjectileScript projectileScript2 = (ProjectileScript)gameObject2.GetComponent(typeof(ProjectileScript));
+		GameObject shot = (GameObject)Instantiate(this.projectile);
+		GameObject shot1 = (GameObject)Instantiate(this.projectile);
+		GameObject shot2 = (GameObject)Instantiate(this.projectile);
+		ProjectileScript projectileScript = (ProjectileScript)shot.GetComponent(typeof(ProjectileScript));
+		ProjectileScript projectileScript1 = (ProjectileScript)shot1.GetComponent(typeof(ProjectileScript));
+		ProjectileScript projectileScript2 = (ProjectileScript)shot2.GetComponent(typeof(ProjectileScript));
 		if (projectileScript == null || projectileScript1 == null || projectileScript2 == null)
 		{
 			return;
 		}
-		Transform transforms = base.transform.Find("shootaim");
+		Transform shootaim = base.transform.Find("shootaim");
 		// Without shootaim, all three shots keep their spawn position.
-		if (transforms != null)
+		if (shootaim != null)
 		{
-			gameObject.transform.position = transforms.position;
-			gameObject1.transform.position = transforms.position;
-			gameObject2.transform.position = transforms.position;
+			shot.transform.position = shootaim.position;
+			shot1.transform.position = shootaim.position;
+			shot2.transform.position = shootaim.position;
 		}
 		projectileScript.dir = Vector3.Normalize(P.transform.position - base.transform.position);
 		projectileScript1.dir = Vector3.Normalize(P.transform.position - base.transform.position);
@@ -92,11 +88,11 @@ public class TurretTripleScript : MonoBehaviour
 		projectileScript.speed = this.projspeed;
 		projectileScript1.speed = this.projspeed;
 		projectileScript2.speed = this.projspeed;
-		GameObject gameObject3 = GameObject.Find("GUIControl");
+		GameObject guiControl = GameObject.Find("GUIControl");
 		MainMenuGUI mainMenuGUI = null;
-		if (gameObject3 != null)
+		if (guiControl != null)
 		{
-			mainMenuGUI = (MainMenuGUI)gameObject3.GetComponent(typeof(MainMenuGUI));
+			mainMenuGUI = (MainMenuGUI)guiControl.GetComponent(typeof(MainMenuGUI));
 			if (mainMenuGUI != null)
 			{
 				this.audio.volume = mainMenuGUI.GetSoundLevel() * 0.5f;
@@ -107,9 +103,9 @@ public class TurretTripleScript : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider Col)
 	{
-		Score component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		Score score = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
 		ParticleSystem particleSystem = (ParticleSystem)GameObject.Find("BadExplosion").GetComponent(typeof(ParticleSystem));
-		if (component.Loading == 1)
+		if (score.Loading == 1)
 		{
 			return;
 		}
@@ -123,31 +119,27 @@ public class TurretTripleScript : MonoBehaviour
 			}
 			Col.gameObject.SendMessage("Die");
 		}
-		if (component.Loading == 1)
+		if (score.Loading == 1)
 		{
 			return;
 		}
 		// Outside turbo, a layer 9 body is made non-kinematic so it reacts to physics.
-		if (Col.gameObject.layer == 9 && component.IsTurbo == 0)
+		if (Col.gameObject.layer == 9 && score.IsTurbo == 0)
 		{
 			Col.rigidbody.isKinematic = false;
 		}
 		// Ramming in turbo: the explosion is raised 2 units and plays with sound, the turret is
 		// destroyed, and turbo is reset.
-		if (component.IsTurbo == 1 && Col.gameObject.layer == 9 && particleSystem != null)
+		if (score.IsTurbo == 1 && Col.gameObject.layer == 9 && particleSystem != null)
 		{
 			particleSystem.transform.position = base.gameObject.transform.position;
-			float single = particleSystem.transform.position.y + 2f;
-			Vector3 vector3 = particleSystem.transform.position;
-			single = single;
-			vector3.y = single;
-			Vector3 vector31 = vector3;
-			vector3 = vector31;
-			particleSystem.transform.position = vector31;
+			Vector3 position = particleSystem.transform.position;
+			position.y += 2f;
+			particleSystem.transform.position = position;
 			particleSystem.Play();
 			particleSystem.audio.Play();
-			UnityEngine.Object.Destroy(base.gameObject);
-			((Component)component).gameObject.SendMessage("ResetTurbo");
+			Destroy(base.gameObject);
+			score.gameObject.SendMessage("ResetTurbo");
 		}
 	}
 

@@ -18,9 +18,9 @@ public class laserbeamscript : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider Col)
 	{
-		Score component = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
+		Score score = (Score)GameObject.Find("ScoreGUI").GetComponent(typeof(Score));
 		// Contacts are ignored while a level loads.
-		if (component.Loading == 1)
+		if (score.Loading == 1)
 		{
 			return;
 		}

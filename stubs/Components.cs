@@ -31,7 +31,6 @@ namespace UnityEngine
             startedAt = Time.realtimeSinceStartup;
         }
 
-        public void Play(ulong delay) => Play();
         public void Stop() => playing = false;
         public void Pause() => playing = false;
     }
