@@ -27,7 +27,6 @@ public class CharacterCollision : MonoBehaviour {
 	        BadExplosion.transform.position = transform.position;
 		    BadExplosion.Play();
 		}
-		var rb = null as Rigidbody;
    		((CamTarget)camtarget.GetComponent(typeof(CamTarget))).Stop();
         beam = GameObject.Find("Beam");
         beam2 = GameObject.Find("Beam2");
@@ -39,7 +38,7 @@ public class CharacterCollision : MonoBehaviour {
         
         ((BoxCollider)gameObject.GetComponent(typeof(BoxCollider))).active = true;
         ((BoxCollider)otherchar.GetComponent(typeof(BoxCollider))).active = true;
-		rb = otherchar.GetComponent(typeof(Rigidbody)) as Rigidbody;
+		var rb = otherchar.GetComponent(typeof(Rigidbody)) as Rigidbody;
        	rb.isKinematic = false;
        	rb.useGravity = true;
        	rb.AddForce(otherchar.transform.forward.x*50, 100, otherchar.transform.forward.z*50);

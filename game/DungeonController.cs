@@ -137,7 +137,7 @@ public class DungeonController : MonoBehaviour
 		((Rigidbody)tempbody).drag = 100000;
 		((Rigidbody)tempbody).angularDrag = 100000;
 		boxcollider = tempcell.AddComponent(typeof(BoxCollider));
-		tempboxcollider = (boxcollider as BoxCollider) as BoxCollider;
+		tempboxcollider = boxcollider as BoxCollider;
 		tempboxcollider.center = new Vector3(0, tempboxcollider.center.y, tempboxcollider.center.z);
 		tempboxcollider.center = new Vector3(tempboxcollider.center.x, tempboxcollider.center.y, 0);
 		tempboxcollider.size = new Vector3(CellWidth, tempboxcollider.size.y, tempboxcollider.size.z);
@@ -223,7 +223,7 @@ public class DungeonController : MonoBehaviour
 				((Rigidbody)tempbody).isKinematic = false;
 				((Rigidbody)tempbody).mass = 1;
 				boxcollider = tempcell.AddComponent(typeof(BoxCollider));
-				tempboxcollider = (boxcollider as BoxCollider) as BoxCollider;
+				tempboxcollider = boxcollider as BoxCollider;
 				tempboxcollider.center = new Vector3(0, tempboxcollider.center.y, tempboxcollider.center.z);
 				tempboxcollider.center = new Vector3(tempboxcollider.center.x, 0, tempboxcollider.center.z);
 				tempboxcollider.center = new Vector3(tempboxcollider.center.x, tempboxcollider.center.y, 1);
@@ -286,7 +286,7 @@ public class DungeonController : MonoBehaviour
 					// A GrinderScript receives the block's opposite corners as its travel range
 					// and goes to layer 16. Without the script the object is only placed at the
 					// block origin on the prefab's layer.
-					var otherme = (GrinderScript)(moversf.GetComponent(typeof(GrinderScript)) as GrinderScript);
+					var otherme = moversf.GetComponent(typeof(GrinderScript)) as GrinderScript;
 					if (otherme != null)
 					{
 						otherme.startpos.x = startpos.x + randx * CellWidth;
@@ -338,7 +338,7 @@ public class DungeonController : MonoBehaviour
 				if (spawned == 1)
 				{
 					moversf = (GameObject)Instantiate(MovingObstacle2);
-					otherme = (MovingLaserScript)(moversf.GetComponent(typeof(MovingLaserScript)) as MovingLaserScript);
+					otherme = moversf.GetComponent(typeof(MovingLaserScript)) as MovingLaserScript;
 					if (otherme != null)
 					{
 						otherme.startpos.x = startpos.x + randx * CellWidth;
@@ -455,8 +455,8 @@ public class DungeonController : MonoBehaviour
 			((Rigidbody)tempbody).angularDrag = 100000;
 			((Rigidbody)tempbody).drag = 100000;
 			tempmesh = tempcell.AddComponent(typeof(MeshCollider));
-			tempmeshcollider = (tempmesh as MeshCollider) as MeshCollider;
-			meshfilt = (MeshFilter)(tempcell.GetComponent(typeof(MeshFilter)) as MeshFilter);
+			tempmeshcollider = tempmesh as MeshCollider;
+			meshfilt = tempcell.GetComponent(typeof(MeshFilter)) as MeshFilter;
 			if (meshfilt != null)
 				tempmeshcollider.sharedMesh = (Mesh)Instantiate(meshfilt.sharedMesh);
 			if (Orientation == 0)
@@ -970,8 +970,8 @@ public class DungeonController : MonoBehaviour
 			((Rigidbody)tempbody).angularDrag = 100000;
 			((Rigidbody)tempbody).drag = 100000;
 			tempmesh = n.AddComponent(typeof(MeshCollider)); //allow the collider to be a mesh collider
-			tempmeshcollider = (tempmesh as MeshCollider) as MeshCollider;
-			meshfilt = (MeshFilter)(n.GetComponent(typeof(MeshFilter)) as MeshFilter);
+			tempmeshcollider = tempmesh as MeshCollider;
+			meshfilt = n.GetComponent(typeof(MeshFilter)) as MeshFilter;
 			if (meshfilt != null) //apart from walls, obstacles also use a mesh collider
 				tempmeshcollider.sharedMesh = (Mesh)Instantiate(meshfilt.sharedMesh);
 			if (Orientation == 0) //and for inner corners wall pieces don't use a box collider, so this is the best they could do

@@ -331,7 +331,6 @@ public class Score : MonoBehaviour
 
  public void StopAllSound()
  {
-  bool b = true;
   GameObject SoundObj = null;
   
   SoundObj = GameObject.Find("MusicController");
@@ -340,7 +339,7 @@ public class Score : MonoBehaviour
    SoundObj.SendMessage("Pause");
    // Only sources that are currently playing are paused. MusicController also gets a Pause message
    // first.
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -350,7 +349,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("Player1");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -360,7 +359,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("Player2");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -370,7 +369,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("CamTarget");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -380,7 +379,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("Explosion");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -390,7 +389,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("Explosion1");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -400,7 +399,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("Explosion2");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -410,7 +409,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("Explosion3");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -420,7 +419,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("Explosion4");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;
@@ -430,7 +429,7 @@ public class Score : MonoBehaviour
   SoundObj = GameObject.Find("GUIControl");
   if (SoundObj != null)
   {
-   if (SoundObj.audio.isPlaying == b)
+   if (SoundObj.audio.isPlaying)
    {
     SoundObj.audio.Pause();
     SoundObj.audio.priority = 0;

@@ -84,9 +84,9 @@ public class TopDownControls : MonoBehaviour
             // ang is in radians. Player1 sits half a beam to the left of the target and Player2
             // half to the right, so their gap equals beamsize. With beamsize 5, each is 2.5 units
             // from the target.
-            if (name == "Player1") move = Quaternion.AngleAxis(CT[0].ang * 180 / 3.1415927f, Vector3.up) * new Vector3(-beamsize * 0.5f, 0, 0) + CT[0].transform.position;
+            if (name == "Player1") move = Quaternion.AngleAxis(CT[0].ang * 180 / Mathf.PI, Vector3.up) * new Vector3(-beamsize * 0.5f, 0, 0) + CT[0].transform.position;
             velocity = speed * (move - character.transform.position);
-            if (name == "Player2") move = Quaternion.AngleAxis(CT[0].ang * 180 / 3.1415927f, Vector3.up) * new Vector3(beamsize * 0.5f, 0, 0) + CT[0].transform.position;
+            if (name == "Player2") move = Quaternion.AngleAxis(CT[0].ang * 180 / Mathf.PI, Vector3.up) * new Vector3(beamsize * 0.5f, 0, 0) + CT[0].transform.position;
             velocity = speed * (move - character.transform.position);
         }
         var newmove = character.transform.position;
