@@ -4,14 +4,14 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, played through the example's scenes.
+// One test a job the game offers, played through the example's scenes.
 public class JobTests : GameTest
 {
     static (int, int) Cell(GameObject o) =>
         ((int)Math.Round((o.transform.position.x + 40) / 4), (int)Math.Round((o.transform.position.z + 8) / 4));
 
     [Fact]
-    public void Job01_a_level_is_generated_and_another_seed_gives_another()
+    public void A_level_is_generated_and_another_seed_gives_another()
     {
         Level(1);
         var floors = All(o => o.name.StartsWith("Tile")).Select(Cell).ToHashSet();
@@ -45,7 +45,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_the_main_menu_moves_between_pages_and_exits_after_yes()
+    public void The_main_menu_moves_between_pages_and_exits_after_yes()
     {
         Menu();
         Assert.Equal("Select | Start Game | Options | High Scores | Help | Credits | Exit Game", Screen);
@@ -71,7 +71,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_options_step_are_stored_applied_and_survive_a_restart()
+    public void Option_steps_are_stored_applied_and_survive_a_restart()
     {
         Menu();
         Host.Command("click Options");
@@ -93,7 +93,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_a_game_over_that_beats_rank_3_stores_the_name_there()
+    public void A_game_over_that_beats_rank_3_stores_the_name_there()
     {
         for (var i = 0; i < 5; i++)
         {
@@ -120,7 +120,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_enough_play_opens_the_buy_page_until_it_is_answered()
+    public void Enough_play_opens_the_buy_page_until_it_is_answered()
     {
         PlayerPrefs.SetFloat("TimePlayed", 300);
         Menu();
@@ -141,7 +141,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_start_game_loads_level1_and_the_portal_loads_level2()
+    public void Start_game_loads_level1_and_the_portal_loads_level2()
     {
         Menu();
         Engine.Click("Start Game");
@@ -169,7 +169,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job07_the_flight_speeds_up_north_turns_with_the_stick_and_the_beam_follows_the_jets()
+    public void The_flight_speeds_up_north_turns_with_the_stick_and_the_beam_follows_the_jets()
     {
         Level(1);
         Calm();
@@ -198,7 +198,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_a_crate_in_the_beam_scores_and_full_charge_gives_ten_seconds_of_turbo()
+    public void A_crate_in_the_beam_scores_and_full_charge_gives_ten_seconds_of_turbo()
     {
         Level(1);
         Calm();
@@ -225,7 +225,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_each_bonus_crate_does_its_one_thing()
+    public void Each_bonus_crate_does_its_one_thing()
     {
         Level(1);
         Calm();
@@ -272,7 +272,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_a_wall_costs_a_life_and_restarts_the_level_and_the_last_ends_the_game()
+    public void A_wall_costs_a_life_and_restarts_the_level_and_the_last_ends_the_game()
     {
         Level(1);
         All(o => o.layer == 8).First().transform.position = JetL.transform.position;
@@ -298,7 +298,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_turrets_in_range_shoot_and_projectiles_and_lasers_kill_a_jet()
+    public void Turrets_in_range_shoot_and_projectiles_and_lasers_kill_a_jet()
     {
         Level(1);
         foreach (var o in All(o => o.layer == 8 || o.layer == 13 || o.layer == 16)) UnityEngine.Object.Destroy(o);
@@ -330,7 +330,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_the_hud_shows_score_lives_and_charge_in_play_only()
+    public void The_hud_shows_score_lives_and_charge_in_play_only()
     {
         Level(1);
         Calm();
@@ -351,7 +351,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_escape_pauses_time_and_sound_and_resume_restores_both()
+    public void Escape_pauses_time_and_sound_and_resume_restores_both()
     {
         Level(1, tutorial: true);
         Calm();
@@ -373,7 +373,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_the_tutorial_opens_once_and_no_tutorial_keeps_it_shut()
+    public void The_tutorial_opens_once_and_no_tutorial_keeps_it_shut()
     {
         Level(1, tutorial: true);
         Calm();
@@ -395,7 +395,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job15_menu_music_fades_out_into_game_tracks_that_never_repeat()
+    public void Menu_music_fades_out_into_game_tracks_that_never_repeat()
     {
         Menu();
         var music = Find<MusicControl>("MusicController");
@@ -425,7 +425,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_after_level8_the_lite_edition_ends_and_skip_returns_to_the_menu()
+    public void After_level8_the_lite_edition_ends_and_skip_returns_to_the_menu()
     {
         Level(8);
         Calm();
@@ -445,7 +445,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job17_touches_take_the_nearest_or_left_and_right_sticks_and_pads_move_by_their_axes()
+    public void Touches_take_the_nearest_or_left_and_right_sticks_and_pads_move_by_their_axes()
     {
         Level(1);
         Calm();
@@ -475,7 +475,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job18_effects_fade_shade_flicker_follow_loop_and_offer_their_buttons()
+    public void Effects_fade_shade_flicker_follow_loop_and_offer_their_buttons()
     {
         PlayerPrefs.SetInt("NoTutorial", 1);
         Menu();
